@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class PolygonColor : MonoBehaviour
+{
+    private void Start()
+    {
+    }
+
+    private void Update()
+    {
+        
+    }
+}
