@@ -9,3 +9,6 @@ public class IntEvent : UnityEvent<int> { }
 
 [System.Serializable]
 public class FloatEvent : UnityEvent<float> { }
+
+[System.Serializable]
+public class GameEvent : UnityEvent { }
