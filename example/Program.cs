@@ -85,7 +85,7 @@ public static class Program
         if (ScoringManager.instance != null && LevelUIManager.instance != null)
         {
             state += " jumps=" + LevelUIManager.instance.jumpScoreText.text + " coins=" + LevelUIManager.instance.coinScoreText.text
-                + " dead=" + PlayerController.instance.isDead + " win=" + ScoringManager.instance.isWin;
+                + " snake=" + (Vector2)PlayerController.instance.transform.position + " dead=" + PlayerController.instance.isDead + " win=" + ScoringManager.instance.isWin;
         }
         string[] panels = UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.name.EndsWith("Panel")).Select(g => g.name).ToArray();
         return state + " panels=[" + string.Join(", ", panels) + "]";

@@ -176,7 +176,7 @@ public static class Scenes
         level.levelsData = levelsData;
         level.worldData = worldData;
         level.screenWrapController = wrap;
-        Obj("Explosion Force").AddComponent<ExplosionForce>();
+        Obj("Explosion Force").AddComponent<ExplosionForce>().radius = 3f;
 
         List<PolygonController> polygons = new List<PolygonController>();
         GemGoal goal = null;
@@ -201,8 +201,8 @@ public static class Scenes
         }
         else if (levelIndex == 1)
         {
-            polygons.Add(Polygon("Polygon A", new Vector3(0, -4, 0), "Current Polygon"));
-            polygons.Add(Polygon("Polygon B", new Vector3(0, 2, 0), null, true));
+            polygons.Add(Polygon("Polygon A", new Vector3(0, -4, 0), "Current Polygon", true));
+            polygons.Add(Polygon("Polygon B", new Vector3(0, 2, 0)));
             Collectible(new Vector3(0, -1, 0));
             Collectible(new Vector3(-3, -5, 0));
             GameObject obstacle = Obj("Obstacle", null, new Vector3(4, -4, 0), "Obstacle");
