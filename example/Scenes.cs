@@ -204,7 +204,7 @@ public static class Scenes
             polygons.Add(Polygon("Polygon A", new Vector3(0, -4, 0), "Current Polygon", true));
             polygons.Add(Polygon("Polygon B", new Vector3(0, 2, 0)));
             Collectible(new Vector3(0, -1, 0));
-            Collectible(new Vector3(-3, -5, 0));
+            Collectible(new Vector3(-3, 2, 0));
             GameObject obstacle = Obj("Obstacle", null, new Vector3(4, -4, 0), "Obstacle");
             obstacle.AddComponent<BoxCollider2D>().size = new Vector2(1, 1);
             goal = Goal(new Vector3(0, 7, 0));

@@ -70,6 +70,18 @@ public abstract class GameTest : IDisposable
 
     protected static SaveData Save { get { return SaveManager.instance.saveData; } }
 
+    protected static PlayerController Snake { get { return PlayerController.instance; } }
+
+    /// <summary>Taps once the snake, circling, is where the condition says.</summary>
+    protected static void LeapWhen(Func<Vector3, bool> where)
+    {
+        RunUntil(() => where(Snake.transform.position));
+        Tap();
+    }
+
+    /// <summary>On the top edge of the start polygon, centred: a leap goes straight up.</summary>
+    protected static bool TopMiddle(Vector3 p) { return p.y > -3.01f && p.y < -2.99f && p.x > -0.3f && p.x < 0f; }
+
     /// <summary>Runs frames until the condition holds, failing after the given seconds.</summary>
     protected static void RunUntil(Func<bool> condition, float seconds = 5f)
     {

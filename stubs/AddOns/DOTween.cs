@@ -6,75 +6,57 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public abstract class Tween : IFrameTween
+    /// Plays as soon as it is made (DOTween's autoplay) and is dropped once complete (autoKill) or its target is gone.
+    public sealed class Tweener : IFrameTween
     {
-        internal object target;
-        internal float duration, elapsed;
-        internal bool playing = true; // tweens play as soon as they are made (DOTween's autoplay)
+        readonly UnityEngine.Object target;
+        readonly float duration;
+        float elapsed;
+        Action<float> apply; // sets the target at a progress from 0 (start) to 1 (end)
 
-        internal abstract void Apply(float easedProgress);
-
-        bool IFrameTween.Tick(float dt)
+        internal Tweener(UnityEngine.Object target, float duration, Action<float> apply)
         {
-            if (target is UnityEngine.Object o && o == null) return false; // target destroyed: drop the tween
-            if (!playing) return true;
-            elapsed += dt;
-            float p = duration <= 0f ? 1f : Mathf.Clamp01(elapsed / duration);
-            Apply(1f - (1f - p) * (1f - p)); // OutQuad, DOTween's default ease
-            return p < 1f;                    // complete: killed, as with DOTween's autoKill
-        }
-    }
-
-    public abstract class Tweener : Tween
-    {
-        internal abstract void SwapEnds();
-    }
-
-    internal sealed class ValueTweener<T> : Tweener
-    {
-        T from, to;
-        readonly Func<T, T, float, T> lerp;
-        readonly Action<T> set;
-
-        internal ValueTweener(object target, T from, T to, float duration, Func<T, T, float, T> lerp, Action<T> set)
-        {
-            this.target = target; this.from = from; this.to = to; this.duration = duration; this.lerp = lerp; this.set = set;
+            this.target = target; this.duration = duration; this.apply = apply;
             TweenRunner.Add(this);
         }
 
-        internal override void Apply(float t) => set(lerp(from, to, t));
-        internal override void SwapEnds() { T f = from; from = to; to = f; set(from); }
-    }
-
-    public static class TweenSettingsExtensions
-    {
         /// Turns the tween around: the target jumps to the end value now and tweens back to where it was.
-        public static T From<T>(this T t) where T : Tweener { t.SwapEnds(); return t; }
+        public Tweener From()
+        {
+            Action<float> forward = apply;
+            apply = p => forward(1f - p);
+            apply(0f);
+            return this;
+        }
+
+        bool IFrameTween.Tick(float dt)
+        {
+            if (target == null) return false;
+            elapsed += dt;
+            float p = duration <= 0f ? 1f : Mathf.Clamp01(elapsed / duration);
+            apply(1f - (1f - p) * (1f - p)); // OutQuad, DOTween's default ease
+            return p < 1f;
+        }
     }
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOScale(this Transform target, float endValue, float duration) =>
-            new ValueTweener<Vector3>(target, target.localScale, new Vector3(endValue, endValue, endValue), duration,
-                Vector3.LerpUnclamped, v => target.localScale = v);
-    }
+        public static Tweener DOScale(this Transform target, float endValue, float duration)
+        {
+            Vector3 from = target.localScale, to = new Vector3(endValue, endValue, endValue);
+            return new Tweener(target, duration, p => target.localScale = Vector3.LerpUnclamped(from, to, p));
+        }
 
-    public static class DOTweenModuleUI
-    {
-        public static Tweener DOFade(this Image target, float endValue, float duration) =>
-            new ValueTweener<float>(target, target.color.a, endValue, duration,
-                (a, b, t) => a + (b - a) * t, a => { Color c = target.color; c.a = a; target.color = c; });
+        public static Tweener DOFade(this Image target, float endValue, float duration)
+        {
+            float from = target.color.a;
+            return new Tweener(target, duration, p => { Color c = target.color; c.a = from + (endValue - from) * p; target.color = c; });
+        }
     }
 
     public static class DOTween
     {
-        /// Plays the paused tweens whose target is targetOrId; answers how many it started.
-        public static int Play(object targetOrId)
-        {
-            int n = 0;
-            foreach (IFrameTween f in TweenRunner.Tweens)
-                if (f is Tween t && !t.playing && Equals(t.target, targetOrId)) { t.playing = true; n++; }
-            return n;
-        }
+        /// Plays the paused tweens of targetOrId and answers how many; tweens here autoplay and cannot pause, so none.
+        public static int Play(object targetOrId) => 0;
     }
 }

@@ -7,8 +7,7 @@ public class Explodable : MonoBehaviour
     public bool allowRuntimeFragmentation = false;
     public List<GameObject> fragments = new List<GameObject>();
 
-    /// Splits the object into a 2×2 grid of quarter-size pieces over its sprite's unit square: each an unparented, active,
-    /// child-less GameObject with the same sprite and colour, a Rigidbody2D and a small CircleCollider2D.
+    /// Four quarter-size pieces over the sprite's unit square: unparented, with its sprite and colour, a Rigidbody2D and a CircleCollider2D.
     public void GenerateFragments()
     {
         DeleteFragments();
@@ -43,7 +42,7 @@ public class ExplosionForce : MonoBehaviour
     public float radius = 5f;
     public float upliftModifier = 5f;
 
-    /// Every Rigidbody2D within radius of the point gets a force away from it (plus some lift), falling off linearly with distance.
+    /// Each Rigidbody2D within radius is pushed away from the point (plus some lift), falling off linearly with distance.
     public void DoExplosion(Vector3 position)
     {
         foreach (Rigidbody2D body in FindObjectsOfType<Rigidbody2D>())
@@ -52,8 +51,7 @@ public class ExplosionForce : MonoBehaviour
             float distance = away.magnitude;
             if (distance > radius) continue;
             float falloff = 1f - distance / radius;
-            Vector2 dir = distance > 1e-5f ? away / distance : Vector2.up;
-            Vector2 push = dir * (force * falloff);
+            Vector2 push = (distance > 1e-5f ? away / distance : Vector2.up) * (force * falloff);
             push.y += upliftModifier * falloff;
             body.AddForce(push);
         }

@@ -1,58 +1,42 @@
 // Stand-in for UnityEngine.Purchasing (the app store): initialises at once with the builder's products and answers every purchase unpaid.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum ProductType { Consumable }
+    public enum PurchaseProcessingResult { Complete }
+    public enum PurchaseFailureReason { UserCancelled, PaymentDeclined }
+    public enum InitializationFailureReason { PurchasingUnavailable } // never reported: the stand-in store always initialises
 
     public class ProductDefinition
     {
         public string id { get; }
-        public string storeSpecificId { get; }
-        public ProductType type { get; }
-        public ProductDefinition(string id, ProductType type) { this.id = id; storeSpecificId = id; this.type = type; }
+        public ProductDefinition(string id, ProductType type) { this.id = id; }
     }
 
     public class ProductMetadata
     {
-        public string localizedPriceString { get; }
-        public string localizedTitle { get; }
-        public string localizedDescription { get; }
-        public string isoCurrencyCode { get; }
-        public decimal localizedPrice { get; }
-        public ProductMetadata(string priceString, string title, string description, string currencyCode, decimal localizedPrice)
-        { localizedPriceString = priceString; localizedTitle = title; localizedDescription = description; isoCurrencyCode = currencyCode; this.localizedPrice = localizedPrice; }
+        public string isoCurrencyCode { get; } = "USD";
+        public decimal localizedPrice { get; } = 0.99m;
     }
 
     public class Product
     {
         public ProductDefinition definition { get; }
-        public ProductMetadata metadata { get; }
-        public bool availableToPurchase { get; }
-        public string transactionID { get; }
-        public string receipt { get; }
-        public bool hasReceipt => !string.IsNullOrEmpty(receipt);
+        public ProductMetadata metadata { get; } = new ProductMetadata();
+        public bool availableToPurchase => true;
+        public string receipt => null;
 
         /// Stand-in only: a product as the stand-in store lists it (0.99 USD, available, no receipt).
-        public Product(ProductDefinition definition)
-        {
-            this.definition = definition;
-            metadata = new ProductMetadata("$0.99", definition.id, "", "USD", 0.99m);
-            availableToPurchase = true;
-        }
+        public Product(ProductDefinition definition) { this.definition = definition; }
     }
 
     public class ProductCollection
     {
-        readonly Product[] products;
-        internal ProductCollection(IEnumerable<Product> products) { this.products = products.ToArray(); }
-        public Product[] all => products;
-        public Product WithID(string id) => products.FirstOrDefault(p => p.definition.id == id);
+        readonly List<Product> products;
+        internal ProductCollection(List<Product> products) { this.products = products; }
+        public Product WithID(string id) => products.Find(p => p.definition.id == id);
     }
 
     public class PurchaseEventArgs
@@ -76,12 +60,10 @@ namespace UnityEngine.Purchasing
         void InitiatePurchase(Product product);
     }
 
-    public interface IStoreExtension { }
-    public interface IExtensionProvider { T GetExtension<T>() where T : IStoreExtension; }
-    public interface IAppleExtensions : IStoreExtension { void RestoreTransactions(Action<bool> callback); }
+    public interface IExtensionProvider { T GetExtension<T>(); }
+    public interface IAppleExtensions { void RestoreTransactions(Action<bool> callback); }
 
-    public interface IPurchasingModule { }
-    public class StandardPurchasingModule : IPurchasingModule
+    public class StandardPurchasingModule
     {
         static readonly StandardPurchasingModule instance = new StandardPurchasingModule();
         public static StandardPurchasingModule Instance() => instance;
@@ -89,29 +71,25 @@ namespace UnityEngine.Purchasing
 
     public class ConfigurationBuilder
     {
-        readonly List<ProductDefinition> definitions = new List<ProductDefinition>();
+        internal readonly List<Product> products = new List<Product>();
         ConfigurationBuilder() { }
-        public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) => new ConfigurationBuilder();
-        public HashSet<ProductDefinition> products => new HashSet<ProductDefinition>(definitions);
+        public static ConfigurationBuilder Instance(StandardPurchasingModule module) => new ConfigurationBuilder();
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            definitions.RemoveAll(d => d.id == id);
-            definitions.Add(new ProductDefinition(id, type));
+            products.RemoveAll(p => p.definition.id == id);
+            products.Add(new Product(new ProductDefinition(id, type)));
             return this;
         }
-
-        internal IEnumerable<ProductDefinition> Definitions => definitions;
     }
 
     public static class UnityPurchasing
     {
-        /// The stand-in store answers at once: OnInitialized with a product for each one the builder added (none: NoProductsAvailable).
+        /// The stand-in store answers at once with a product for each one the builder added.
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            StandInStore store = new StandInStore(listener, builder.Definitions.Select(d => new Product(d)));
-            if (store.products.all.Length == 0) listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
-            else listener.OnInitialized(store, store);
+            var store = new StandInStore(listener, new ProductCollection(new List<Product>(builder.products)));
+            listener.OnInitialized(store, store);
         }
     }
 
@@ -121,17 +99,10 @@ namespace UnityEngine.Purchasing
         readonly IStoreListener listener;
         public ProductCollection products { get; }
 
-        internal StandInStore(IStoreListener listener, IEnumerable<Product> products) { this.listener = listener; this.products = new ProductCollection(products); }
+        internal StandInStore(IStoreListener listener, ProductCollection products) { this.listener = listener; this.products = products; }
 
-        public void InitiatePurchase(Product product)
-        {
-            if (product == null) return;
-            bool listed = products.WithID(product.definition.id) != null;
-            listener.OnPurchaseFailed(product, listed ? PurchaseFailureReason.PaymentDeclined : PurchaseFailureReason.ProductUnavailable);
-        }
-
-        public T GetExtension<T>() where T : IStoreExtension => this is T ext ? ext : default;
-
-        public void RestoreTransactions(Action<bool> callback) { callback?.Invoke(false); }
+        public void InitiatePurchase(Product product) => listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+        public T GetExtension<T>() => this is T ext ? ext : default;
+        public void RestoreTransactions(Action<bool> callback) => callback?.Invoke(false);
     }
 }

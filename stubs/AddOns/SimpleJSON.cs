@@ -1,4 +1,4 @@
-// Replacement for SimpleJSON: JSON.Parse, node[key] and .Value, handing the parsing on to System.Text.Json.
+// Replacement for SimpleJSON: JSON.Parse, node[key], .Value and HasValue(), handing the parsing on to System.Text.Json.
 using System.Text.Json.Nodes;
 
 namespace SimpleJSON
@@ -24,7 +24,5 @@ namespace SimpleJSON
 
         /// True when the node was found and is not JSON null.
         public bool HasValue() => present && node != null;
-
-        public override string ToString() => node == null ? "" : node.ToJsonString();
     }
 }

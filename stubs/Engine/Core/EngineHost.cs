@@ -1,7 +1,6 @@
-// Stand-in only: the host's side of Unity (the player loop a real build runs, and the editor's settings). The example
-// and the tests drive the engine stand-in through this class: scenes, frames, input, device settings.
+// Stand-in only: the host's side of Unity (the player loop a real build runs). The example and the tests drive the
+// engine stand-in through this class: scenes, frames, input.
 using System;
-using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -9,21 +8,9 @@ namespace UnityEngine
     public static class EngineHost
     {
         public static bool PointerOverUI;                 // what EventSystem.IsPointerOverGameObject answers
-        public static bool IsPlaying = true;              // Application.isPlaying; false = edit mode: no lifecycle messages
-        public static RuntimePlatform Platform = RuntimePlatform.LinuxPlayer;
-        public static NetworkReachability Reachability = NetworkReachability.NotReachable;
-        public static string PersistentDataPath;          // null: $PERSISTENT_DATA_PATH, else ~/.local/share/snake-game
-        public static Vector3? MousePosition;             // Input.mousePosition; null = the centre of the screen
-        public static int ScreenWidth = 1080, ScreenHeight = 1920;   // Screen and the cameras' pixel size
-        public static bool QuitRequested;                 // set by Application.Quit
-        public static readonly List<Exception> Exceptions = new List<Exception>();  // every exception a message or coroutine threw
-        public static bool RethrowExceptions;             // true: such an exception propagates out of Step/LoadFirstScene
         public static event Action AfterReset;            // lets replacements drop their own static state
 
-        public static int FrameCount => Time.frameCount;
-
-        /// Destroys every object and scene at once (no messages), forgets the registered scenes, and puts time, input and
-        /// settings back to their defaults.
+        /// Destroys every object and scene at once (no messages), forgets the registered scenes, and resets time and input.
         public static void Reset()
         {
             Runtime.Clear();
@@ -33,10 +20,7 @@ namespace UnityEngine
             Input.Reset();
             Physics2D.Reset();
             Application.Reset();
-            PointerOverUI = false; IsPlaying = true; QuitRequested = false; RethrowExceptions = false;
-            Platform = RuntimePlatform.LinuxPlayer; Reachability = NetworkReachability.NotReachable;
-            PersistentDataPath = null; MousePosition = null; ScreenWidth = 1080; ScreenHeight = 1920;
-            Exceptions.Clear();
+            PointerOverUI = false;
             AfterReset?.Invoke();
         }
 
@@ -44,12 +28,11 @@ namespace UnityEngine
 
         /// What the player does at launch: builds that scene now (single mode); its objects wake.
         public static void LoadFirstScene(string name) { var e = SceneRegistry.Find(name); if (e != null) { SceneRegistry.LoadNow(e, LoadSceneMode.Single, null); Runtime.ProcessDestroys(); } }
-        public static void LoadFirstScene(int buildIndex) { var e = SceneRegistry.Find(buildIndex); if (e != null) { SceneRegistry.LoadNow(e, LoadSceneMode.Single, null); Runtime.ProcessDestroys(); } }
 
         /// One frame of 1/60 s.
         public static void Step() => Runtime.Step();
 
-        /// Frames until that much unscaled time has passed.
+        /// Frames until that much time has passed.
         public static void Run(float seconds)
         {
             int frames = (int)Math.Ceiling(seconds * 60.0 - 1e-6);

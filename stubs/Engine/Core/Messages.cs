@@ -50,7 +50,7 @@ namespace UnityEngine
                 var r = m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : args, null);
                 if (r is IEnumerator e && target is MonoBehaviour mb) mb.StartCoroutine(e);
             }
-            catch (Exception e) { Runtime.Report(e); }
+            catch (Exception e) { Debug.LogException(e); }
             return true;
         }
     }

@@ -1,8 +1,7 @@
 // Stand-in for Unity's player loop internals (UnityEngine): the object registry, the lifecycle (Awake, OnEnable,
-// OnDisable, OnDestroy), destruction at the end of the frame, Instantiate, Find, and one frame of the loop.
+// OnDisable), destruction at the end of the frame, Instantiate, Find, and one frame of the loop.
 using System;
 using System.Collections.Generic;
-using System.Runtime.ExceptionServices;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -13,7 +12,6 @@ namespace UnityEngine
         internal static readonly List<Component> components = new List<Component>();
         internal static readonly List<ScriptableObject> scriptables = new List<ScriptableObject>();
         static readonly List<Object> s_PendingDestroy = new List<Object>();
-        static readonly List<(Object obj, double at)> s_DelayedDestroy = new List<(Object, double)>();
         static readonly Dictionary<Type, Type[]> s_Required = new Dictionary<Type, Type[]>();
 
         internal static void Clear()
@@ -21,15 +19,7 @@ namespace UnityEngine
             foreach (var g in gameObjects) g.m_Destroyed = true;
             foreach (var c in components) c.m_Destroyed = true;
             foreach (var s in scriptables) s.m_Destroyed = true;
-            gameObjects.Clear(); components.Clear(); scriptables.Clear();
-            s_PendingDestroy.Clear(); s_DelayedDestroy.Clear();
-        }
-
-        internal static void Report(Exception e)
-        {
-            EngineHost.Exceptions.Add(e);
-            Debug.LogException(e);
-            if (EngineHost.RethrowExceptions) ExceptionDispatchInfo.Capture(e).Throw();
+            gameObjects.Clear(); components.Clear(); scriptables.Clear(); s_PendingDestroy.Clear();
         }
 
         // ---- registry ----
@@ -44,8 +34,11 @@ namespace UnityEngine
 
         internal static bool IsLoaded(GameObject go) { var s = go.RootScene; return s != null && s.isLoaded; }
         /// In a loaded scene, or in the scene being built (what Find and Camera.main see).
-        internal static bool IsLive(GameObject go) { var s = go.RootScene; return s != null && (s.isLoaded || s == SceneRegistry.building); }
-        internal static bool IsFindable(GameObject go, bool includeInactive) => !go.m_Destroyed && IsLive(go) && (includeInactive || go.activeInHierarchy);
+        internal static bool IsFindable(GameObject go, bool includeInactive)
+        {
+            var s = go.RootScene;
+            return !go.m_Destroyed && s != null && (s.isLoaded || s == SceneRegistry.building) && (includeInactive || go.activeInHierarchy);
+        }
 
         internal static Component AddComponent(GameObject go, Type type)
         {
@@ -62,6 +55,7 @@ namespace UnityEngine
             return c;
         }
 
+        /// The types a [RequireComponent] on the type asks for.
         static Type[] Required(Type type)
         {
             if (s_Required.TryGetValue(type, out var r)) return r;
@@ -76,7 +70,7 @@ namespace UnityEngine
         }
 
         /// Adding a Transform subtype (RectTransform) replaces the object's Transform, keeping parent, children and pose.
-        internal static Transform SwapTransform(GameObject go, Type type)
+        static Transform SwapTransform(GameObject go, Type type)
         {
             var old = go.m_Transform;
             if (old.GetType() == type || type.IsAssignableFrom(old.GetType())) return old;
@@ -104,7 +98,7 @@ namespace UnityEngine
         /// scene, then OnEnable/OnDisable as it becomes live and enabled or not.
         internal static void Refresh(Component c)
         {
-            if (c.m_Destroyed || !EngineHost.IsPlaying) return;
+            if (c.m_Destroyed) return;
             var go = c.m_GameObject;
             if (!go.activeInHierarchy || !IsLoaded(go))
             {
@@ -140,11 +134,10 @@ namespace UnityEngine
         }
 
         // ---- destruction ----
-        internal static void Destroy(Object obj, float t)
+        internal static void Destroy(Object obj)
         {
             if (obj is null || obj.m_Destroyed) return;
-            if (t > 0f) s_DelayedDestroy.Add((obj, Time.s_Time + t));
-            else if (!s_PendingDestroy.Contains(obj)) s_PendingDestroy.Add(obj);
+            if (!s_PendingDestroy.Contains(obj)) s_PendingDestroy.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -156,7 +149,7 @@ namespace UnityEngine
                 case Transform t: Debug.LogError($"Can't destroy Transform component of '{t.name}'. If you want to destroy the game object, please call 'Destroy' on the game object instead."); break;
                 case Component c: DestroyComponent(c); break;
                 default:
-                    if (obj is ScriptableObject) { Messages.Send(obj, "OnDisable"); Messages.Send(obj, "OnDestroy"); scriptables.Remove((ScriptableObject)obj); }
+                    if (obj is ScriptableObject so) { Messages.Send(so, "OnDisable"); scriptables.Remove(so); }
                     obj.m_Destroyed = true;
                     break;
             }
@@ -175,9 +168,6 @@ namespace UnityEngine
             foreach (var g in all)
                 foreach (var c in g.m_Components.ToArray())
                     if (c.m_EnabledState && !c.m_Destroyed) { c.m_EnabledState = false; Messages.Send(c, "OnDisable"); }
-            foreach (var g in all)
-                foreach (var c in g.m_Components.ToArray())
-                    if (c.m_Awoken && !c.m_Destroyed) { c.m_Awoken = false; Messages.Send(c, "OnDestroy"); }
             if (go.m_Destroyed) return;
             var tr = go.m_Transform;
             if (tr.m_Parent != null) tr.m_Parent.m_Children.Remove(tr);
@@ -190,7 +180,7 @@ namespace UnityEngine
                 foreach (var c in g.m_Components)
                 {
                     c.m_Destroyed = true;
-                    if (c is MonoBehaviour mb) { Coroutines.StopAll(mb); Coroutines.CancelInvoke(mb, null); }
+                    if (c is MonoBehaviour mb) Coroutines.StopAll(mb);
                 }
             }
         }
@@ -198,21 +188,13 @@ namespace UnityEngine
         static void DestroyComponent(Component c)
         {
             if (c.m_EnabledState) { c.m_EnabledState = false; Messages.Send(c, "OnDisable"); }
-            if (c.m_Awoken) { c.m_Awoken = false; Messages.Send(c, "OnDestroy"); }
             c.m_GameObject?.m_Components.Remove(c);
             c.m_Destroyed = true;
-            if (c is MonoBehaviour mb) { Coroutines.StopAll(mb); Coroutines.CancelInvoke(mb, null); }
+            if (c is MonoBehaviour mb) Coroutines.StopAll(mb);
         }
 
         internal static void ProcessDestroys()
         {
-            for (int i = s_DelayedDestroy.Count - 1; i >= 0; i--)
-                if (s_DelayedDestroy[i].at <= Time.s_Time + 1e-6)
-                {
-                    var o = s_DelayedDestroy[i].obj;
-                    s_DelayedDestroy.RemoveAt(i);
-                    if (!s_PendingDestroy.Contains(o)) s_PendingDestroy.Add(o);
-                }
             if (s_PendingDestroy.Count == 0) return;
             while (s_PendingDestroy.Count > 0)
             {
@@ -230,22 +212,11 @@ namespace UnityEngine
         }
 
         // ---- Instantiate ----
-        internal static Object Instantiate(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot)
+        internal static GameObject Instantiate(GameObject src, Vector3? pos, Quaternion? rot)
         {
-            if (original is null || original.m_Destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
-            var src = original as GameObject ?? (original as Component)?.m_GameObject;
+            if (src is null || src.m_Destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<Object, Object>();
             var seen = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            if (src == null)
-            {
-                var copy = (Object)Serializer.Shallow(original);
-                copy.m_Id = Object.NewId(); copy.m_Destroyed = false;
-                map[original] = copy;
-                Serializer.RemapFields(copy, map, seen, 0);
-                copy.name = original.name + "(Clone)";
-                if (copy is ScriptableObject so) { scriptables.Add(so); Messages.Send(so, "Awake"); Messages.Send(so, "OnEnable"); }
-                return copy;
-            }
             var gos = new List<GameObject>();
             var comps = new List<Component>();
             var root = CloneTree(src, map, gos, comps);
@@ -257,8 +228,7 @@ namespace UnityEngine
             root.m_Scene = s;
             s.roots.Add(root);
             Transform rt = root.m_Transform, st = src.m_Transform;
-            if (parent == null || worldStays) { rt.m_LocalPosition = st.position; rt.m_LocalRotation = st.rotation; rt.m_LocalScale = st.lossyScale; }
-            if (parent != null) rt.SetParentCore(parent, worldStays);
+            rt.m_LocalPosition = st.position; rt.m_LocalRotation = st.rotation; rt.m_LocalScale = st.lossyScale;
             if (pos.HasValue) rt.position = pos.Value;
             if (rot.HasValue) rt.rotation = rot.Value;
             foreach (var c in comps) Serializer.Fill(c);
@@ -266,7 +236,7 @@ namespace UnityEngine
                 foreach (var g in gos)
                     if (!g.m_Destroyed && g.activeInHierarchy)
                         foreach (var c in g.m_Components.ToArray()) Refresh(c);
-            return original is Component oc ? map[oc] : root;
+            return root;
         }
 
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map, List<GameObject> gos, List<Component> comps)
@@ -295,22 +265,15 @@ namespace UnityEngine
         }
 
         // ---- Find ----
-        internal static List<Object> FindAll(Type type, bool includeInactive)
+        internal static List<Object> FindAll(Type type)
         {
             var l = new List<Object>();
-            if (type.IsAssignableFrom(typeof(GameObject)) && type != typeof(object) && type != typeof(Object))
-            { foreach (var go in gameObjects) if (IsFindable(go, includeInactive)) l.Add(go); }
-            else if (typeof(ScriptableObject).IsAssignableFrom(type))
-            { foreach (var s in scriptables) if (!s.m_Destroyed && type.IsInstanceOfType(s)) l.Add(s); }
+            if (type == typeof(GameObject))
+            { foreach (var go in gameObjects) if (IsFindable(go, false)) l.Add(go); }
             else
                 foreach (var c in components)
-                    if (type.IsInstanceOfType(c) && !c.m_Destroyed && IsFindable(c.m_GameObject, includeInactive)) l.Add(c);
+                    if (type.IsInstanceOfType(c) && !c.m_Destroyed && IsFindable(c.m_GameObject, false)) l.Add(c);
             return l;
-        }
-        internal static Object FindFirst(Type type, bool includeInactive)
-        {
-            var l = FindAll(type, includeInactive);
-            return l.Count > 0 ? l[0] : null;
         }
 
         internal static GameObject FindGameObject(string name)

@@ -22,19 +22,9 @@ namespace UnityEngine.SceneManagement
         readonly int m_Handle;
         internal Scene(int handle) { m_Handle = handle; }
         internal SceneData Data => SceneRegistry.Get(m_Handle);
-        public int handle => m_Handle;
         public string name => Data?.name;
-        public string path => Data == null ? "" : "Assets/Scenes/" + Data.name + ".unity";
         public int buildIndex => Data?.buildIndex ?? -1;
         public bool isLoaded => Data != null && Data.isLoaded && !Data.unloaded;
-        public bool IsValid() => Data != null && !Data.unloaded;
-        public int rootCount { get { int n = 0; if (Data != null) foreach (var g in Data.roots) if (!g.m_Destroyed) n++; return n; } }
-        public GameObject[] GetRootGameObjects() { var l = new List<GameObject>(); GetRootGameObjects(l); return l.ToArray(); }
-        public void GetRootGameObjects(List<GameObject> rootGameObjects)
-        {
-            rootGameObjects.Clear();
-            if (Data != null) foreach (var g in Data.roots) if (!g.m_Destroyed) rootGameObjects.Add(g);
-        }
         public static bool operator ==(Scene a, Scene b) => a.m_Handle == b.m_Handle;
         public static bool operator !=(Scene a, Scene b) => a.m_Handle != b.m_Handle;
         public bool Equals(Scene other) => m_Handle == other.m_Handle;
@@ -46,12 +36,12 @@ namespace UnityEngine.SceneManagement
     internal static class SceneRegistry
     {
         internal sealed class Entry { internal string name; internal int index; internal Action build; }
-        sealed class AsyncJob { internal AsyncOperation op; internal Entry entry; internal LoadSceneMode mode; internal SceneData record; internal SceneData unload; }
+        sealed class AsyncJob { internal AsyncOperation op; internal Entry entry; internal LoadSceneMode mode; internal SceneData record; }
 
         static readonly List<Entry> s_Registered = new List<Entry>();
         static readonly Dictionary<int, SceneData> s_ByHandle = new Dictionary<int, SceneData>();
         internal static readonly List<SceneData> loaded = new List<SceneData>();   // loaded or loading, without DontDestroyOnLoad
-        static readonly List<(Entry entry, LoadSceneMode mode)> s_Pending = new List<(Entry, LoadSceneMode)>();
+        static readonly List<Entry> s_Pending = new List<Entry>();   // LoadScene (single) at the end of the frame
         static readonly List<AsyncJob> s_Async = new List<AsyncJob>();
         static int s_NextHandle;
         internal static SceneData active, building, ddol, prefab;
@@ -79,7 +69,6 @@ namespace UnityEngine.SceneManagement
             s_Registered.RemoveAll(e => e.name == name || e.index == buildIndex);
             s_Registered.Add(new Entry { name = name, index = buildIndex, build = build });
         }
-        internal static int RegisteredCount => s_Registered.Count;
         internal static Entry Find(string name)
         {
             foreach (var e in s_Registered) if (e.name == name) return e;
@@ -107,25 +96,17 @@ namespace UnityEngine.SceneManagement
             return active;
         }
 
-        internal static SceneData CreateEmpty(string name)
-        {
-            var d = NewRecord(name, -1);
-            d.isLoaded = true;
-            loaded.Add(d);
-            return d;
-        }
-
-        internal static void QueueLoad(Entry e, LoadSceneMode mode) { if (e != null) s_Pending.Add((e, mode)); }
+        internal static void QueueLoad(Entry e) { if (e != null) s_Pending.Add(e); }
 
         internal static void ProcessPendingLoads()
         {
             if (s_Pending.Count == 0) return;
             var batch = s_Pending.ToArray();
             s_Pending.Clear();
-            foreach (var (entry, mode) in batch) { LoadNow(entry, mode, null); Runtime.ProcessDestroys(); }
+            foreach (var entry in batch) { LoadNow(entry, LoadSceneMode.Single, null); Runtime.ProcessDestroys(); }
         }
 
-        internal static SceneData LoadNow(Entry entry, LoadSceneMode mode, SceneData record)
+        internal static void LoadNow(Entry entry, LoadSceneMode mode, SceneData record)
         {
             if (mode == LoadSceneMode.Single)
             {
@@ -137,12 +118,11 @@ namespace UnityEngine.SceneManagement
             var prev = building;
             building = record;
             try { entry.build?.Invoke(); }
-            catch (Exception e) { Runtime.Report(e); }
+            catch (Exception e) { Debug.LogException(e); }
             finally { building = prev; }
             record.isLoaded = true;
             if (mode == LoadSceneMode.Single || active == null) active = record;
             Runtime.WakeScene(record);
-            return record;
         }
 
         internal static void UnloadNow(SceneData s)
@@ -165,31 +145,15 @@ namespace UnityEngine.SceneManagement
             return job.op;
         }
 
-        internal static AsyncOperation UnloadAsync(SceneData s)
-        {
-            if (s == null || s.unloaded || s.isDontDestroy) return null;
-            var job = new AsyncJob { op = new AsyncOperation(), unload = s };
-            s_Async.Add(job);
-            return job.op;
-        }
-
         /// End of frame: loads advance 0.3 a frame up to 0.9; one at 0.9 that may activate is built now.
         internal static void ProgressAsync()
         {
             foreach (var job in s_Async.ToArray())
             {
-                if (job.unload != null)
-                {
-                    s_Async.Remove(job);
-                    if (!job.unload.unloaded) UnloadNow(job.unload);
-                    job.op.Finish();
-                    continue;
-                }
                 job.op.progress = Math.Min(0.9f, job.op.progress + 0.3f);
                 if (job.op.progress >= 0.9f && job.op.allowSceneActivation)
                 {
                     s_Async.Remove(job);
-                    if (job.record.unloaded) { job.op.Finish(); continue; }
                     LoadNow(job.entry, job.mode, job.record);
                     Runtime.ProcessDestroys();
                     job.op.Finish();
@@ -208,15 +172,6 @@ namespace UnityEngine.SceneManagement
             ddol.roots.Add(go);
         }
 
-        internal static void Move(GameObject go, SceneData to)
-        {
-            if (go.m_Transform.m_Parent != null || to == null) return;
-            go.m_Scene?.roots.Remove(go);
-            go.m_Scene = to;
-            to.roots.Add(go);
-            Runtime.RefreshTree(go);
-        }
-
         internal static SceneData ByName(string name)
         {
             foreach (var s in loaded) if (s.name == name || s.name == System.IO.Path.GetFileNameWithoutExtension(name ?? "")) return s;
@@ -233,8 +188,6 @@ namespace UnityEngine.SceneManagement
     {
         static Scene Of(SceneData d) => d == null ? default : new Scene(d.handle);
 
-        public static int sceneCount => SceneRegistry.loaded.Count;
-        public static int sceneCountInBuildSettings => SceneRegistry.RegisteredCount;
         public static Scene GetActiveScene() => Of(SceneRegistry.active);
         public static bool SetActiveScene(Scene scene)
         {
@@ -243,20 +196,13 @@ namespace UnityEngine.SceneManagement
             SceneRegistry.active = d;
             return true;
         }
-        public static Scene GetSceneAt(int index) => Of(SceneRegistry.loaded[index]);
         public static Scene GetSceneByName(string name) => Of(SceneRegistry.ByName(name));
         public static Scene GetSceneByBuildIndex(int buildIndex) => Of(SceneRegistry.ByIndex(buildIndex));
 
-        public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => SceneRegistry.QueueLoad(SceneRegistry.Find(sceneName), mode);
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => SceneRegistry.QueueLoad(SceneRegistry.Find(sceneBuildIndex), mode);
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => SceneRegistry.LoadAsync(SceneRegistry.Find(sceneName), mode);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) => SceneRegistry.LoadAsync(SceneRegistry.Find(sceneBuildIndex), mode);
-        public static AsyncOperation UnloadSceneAsync(Scene scene) => SceneRegistry.UnloadAsync(scene.Data);
-        public static AsyncOperation UnloadSceneAsync(string sceneName) => SceneRegistry.UnloadAsync(SceneRegistry.ByName(sceneName));
-        public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex) => SceneRegistry.UnloadAsync(SceneRegistry.ByIndex(sceneBuildIndex));
-
+        public static void LoadScene(string sceneName) => SceneRegistry.QueueLoad(SceneRegistry.Find(sceneName));
+        public static void LoadScene(int sceneBuildIndex) => SceneRegistry.QueueLoad(SceneRegistry.Find(sceneBuildIndex));
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => SceneRegistry.LoadAsync(SceneRegistry.Find(sceneName), mode);
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) => SceneRegistry.LoadAsync(SceneRegistry.Find(sceneBuildIndex), mode);
         public static void MergeScenes(Scene sourceScene, Scene destinationScene)
         {
             SceneData src = sourceScene.Data, dst = destinationScene.Data;
@@ -268,7 +214,5 @@ namespace UnityEngine.SceneManagement
             SceneRegistry.loaded.Remove(src);
             if (SceneRegistry.active == src) SceneRegistry.active = dst;
         }
-        public static void MoveGameObjectToScene(GameObject go, Scene scene) => SceneRegistry.Move(go, scene.Data);
-        public static Scene CreateScene(string sceneName) => Of(SceneRegistry.CreateEmpty(sceneName));
     }
 }
