@@ -9,6 +9,9 @@ namespace UnityEngine
     {
         public static bool PointerOverUI;                 // what EventSystem.IsPointerOverGameObject answers
         public static event Action AfterReset;            // lets replacements drop their own static state
+        public static bool IsPlaying = true;              // Application.isPlaying: false for the editor's previews
+        public static RuntimePlatform Platform = RuntimePlatform.LinuxPlayer;            // Application.platform
+        public static NetworkReachability Reachability = NetworkReachability.NotReachable; // Application.internetReachability
 
         /// Destroys every object and scene at once (no messages), forgets the registered scenes, and resets time and input.
         public static void Reset()
@@ -21,6 +24,9 @@ namespace UnityEngine
             Physics2D.Reset();
             Application.Reset();
             PointerOverUI = false;
+            IsPlaying = true;
+            Platform = RuntimePlatform.LinuxPlayer;
+            Reachability = NetworkReachability.NotReachable;
             AfterReset?.Invoke();
         }
 

@@ -41,7 +41,7 @@ namespace UnityEngine
     }
 
     public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, LinuxPlayer = 13 }
-    public enum NetworkReachability { NotReachable = 0 }
+    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
     public enum ThreadPriority { High = 4 }
     public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
@@ -50,9 +50,9 @@ namespace UnityEngine
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
 
-        public static bool isPlaying => true;
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
+        public static bool isPlaying => EngineHost.IsPlaying;
+        public static RuntimePlatform platform => EngineHost.Platform;
+        public static NetworkReachability internetReachability => EngineHost.Reachability;
         public static ThreadPriority backgroundLoadingPriority { get; set; }
         public static string persistentDataPath
         {
