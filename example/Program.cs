@@ -85,7 +85,13 @@ public static class Program
         if (ScoringManager.instance != null && LevelUIManager.instance != null)
         {
             state += " jumps=" + LevelUIManager.instance.jumpScoreText.text + " coins=" + LevelUIManager.instance.coinScoreText.text
-                + " snake=" + (Vector2)PlayerController.instance.transform.position + " dead=" + PlayerController.instance.isDead + " win=" + ScoringManager.instance.isWin;
+                + " snake=" + (Vector2)PlayerController.instance.transform.position + " dead=" + PlayerController.instance.isDead + " win=" + ScoringManager.instance.isWin
+                + " camera=" + (Vector2)Camera.main.transform.position;
+        }
+        if (AudioManager.instance != null)
+        {
+            AudioSource sfx = AudioManager.instance.sfxSource;
+            state += " pitch=" + AudioManager.instance.musicSource.pitch + " muted=" + sfx.mute + " sound=" + (sfx.lastPlayedClip == null ? "" : sfx.lastPlayedClip.name);
         }
         string[] panels = UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.name.EndsWith("Panel")).Select(g => g.name).ToArray();
         return state + " panels=[" + string.Join(", ", panels) + "]";

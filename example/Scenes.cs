@@ -215,6 +215,20 @@ public static class Scenes
             goal = Goal(new Vector3(0, 3, 0));
         }
 
+        // The start polygon's art holds placeholder colours that its ColorSwap asset recolours.
+        ColorSwap swap = ScriptableObject.CreateInstance<ColorSwap>();
+        swap.setWorldColors = swap.setCustomColors = true;
+        swap.worldColorsToSwap.Add(new WorldColorSwap { colorType = ColorTypes.Main, colorToSwap = Color.red });
+        swap.worldColorsToSwap.Add(new WorldColorSwap { colorType = ColorTypes.Middle, colorToSwap = Color.green });
+        swap.worldColorsToSwap.Add(new WorldColorSwap { colorType = ColorTypes.Contrast, colorToSwap = Color.blue });
+        swap.customColorsToSwap.Add(new CustomColorSwap { colorToSwap = Color.black, swapTo = Color.white });
+        SpriteColorSwapper swapper = polygons[0].gameObject.AddComponent<SpriteColorSwapper>();
+        swapper.spriteRenderer = polygons[0].GetComponent<SpriteRenderer>();
+        Color[] art = new Color[16];
+        new[] { Color.red, Color.green, Color.blue, Color.black }.CopyTo(art, 0);
+        swapper.spriteRenderer.sprite.texture.SetPixels(art);
+        swapper.colorSwap = swap;
+
         // Power-ups and hints of the level.
         SlowMotionPowerUp slowMotion = Obj("Slow Motion Power Up").AddComponent<SlowMotionPowerUp>();
         slowMotion.useSlowPitch = true;
@@ -227,6 +241,8 @@ public static class Scenes
         UIButton("Hint Glow On", powerUps, hintPowerUp.EnableEnableHighlightedEdge);
         UIButton("Hint Glow Off", powerUps, hintPowerUp.DisableHighlightedEdge);
 
+        // The arrows start before the HintButton (Unity: an earlier execution order), so each Hint.Start sets
+        // order -101 while still active; started later on reveal, it would undo RevealHint's 0.
         GameObject hints = Obj("Hints");
         List<Hint> arrows = new List<Hint>();
         for (int i = 0; i < 2; i++)
@@ -307,7 +323,8 @@ public static class Scenes
         Button loseLife = UIButton("Retry Lose Life Button", gameOver);
         RestartController restart = loseLife.gameObject.AddComponent<RestartController>();
         loseLife.onClick.AddListener(restart.RestartGameLoseLife);
-        ui.retryButton.onClick.AddListener(restart.RestartGame);
+        RestartController retry = ui.retryButton.gameObject.AddComponent<RestartController>();
+        ui.retryButton.onClick.AddListener(retry.RestartGame);
         ui.loseHeartAnimation = Obj("Lose Heart Animation", gameOver).AddComponent<Animator>();
 
         ui.levelCompletePanel = Obj("Level Complete Panel", canvas, default, null, false);
@@ -315,6 +332,7 @@ public static class Scenes
         ui.coinTextAfterWin = UIText("Coin Text After Win", complete);
         ui.adDoubleCoinButton = UIButton("Double Coins Button", complete);
         ui.adDoubleCoinButton.gameObject.AddComponent<AssignDoubleCoin>();
+        UIButton("Replay Button", complete, retry.RestartGame);
         ui.stars = new GameObject[] { Obj("Star 1", complete), Obj("Star 2", complete), Obj("Star 3", complete) };
         ui.starHoles = new GameObject[] { Obj("Empty Star 2", complete), Obj("Empty Star 3", complete) };
         ui.levelCompletePanel.AddComponent<LevelCompletePanel>().gameobjectsToDisable = new GameObject[] { ui.scorePanel };
@@ -349,10 +367,10 @@ public static class Scenes
         GameObject go = Obj("Tutorial Manager");
         TutorialManager tutorial = go.AddComponent<TutorialManager>();
         tutorial.handObject = Obj("Hand", go.transform);
-        tutorial.handTouchArea = UIButton("Hand Touch Area", go.transform);
         tutorial.arrowObject = Obj("Arrow", go.transform);
         tutorial.circleMasking = Obj("Circle Masking", go.transform).transform;
         tutorial.backgroundBlockGroup = Obj("Background Block Group", go.transform);
+        tutorial.handTouchArea = UIButton("Hand Touch Area", tutorial.backgroundBlockGroup.transform);
         tutorial.dialogueCharacterObject = Obj("Dialogue Character", go.transform);
         tutorial.characterObject = Obj("Character", tutorial.dialogueCharacterObject.transform);
         tutorial.boxObject = Obj("Box", tutorial.dialogueCharacterObject.transform);
@@ -482,7 +500,7 @@ public static class Scenes
     #endregion
 
     #region Other scenes
-    /// <summary>Build index 1: the map snake, a polygon and button per level, the map tutorial, lives, mute and credits.</summary>
+    /// <summary>Build index 1: the map snake, a polygon and button per level, the map tutorial, lives, the store, mute and credits.</summary>
     public static void WorldMap()
     {
         GameObject cameraGO = Obj("Main Camera", null, new Vector3(0, 0, -10), "MainCamera");
@@ -532,6 +550,9 @@ public static class Scenes
         AddHeart addHeart = Obj("Add Heart").AddComponent<AddHeart>();
         addHeart.heartNum = UIText("Heart Num", canvas);
         UIButton("Add Heart Button", canvas, addHeart.AddHeartWithAD);
+        PurchaseManager store = Object.FindObjectOfType<PurchaseManager>();
+        UIButton("Store Button", canvas, () => store.Purchase100Coins("World Map"));
+        UIButton("Restore Purchases Button", canvas, store.RestorePurchases);
         Mute mute = Obj("Mute").AddComponent<Mute>();
         mute.UnmutedImage = Obj("Unmuted Image", canvas).AddComponent<Image>();
         UIButton("Mute Button", canvas, () => mute.MuteAudio(true));

@@ -27,6 +27,7 @@ public class AddHeart : MonoBehaviour
             else
                 SaveManager.instance.saveData.currentLives += amount;
             heartNum.text = SaveManager.instance.saveData.currentLives.ToString();
+            LivesManager.instance.SetupLives();
         }
     }
 

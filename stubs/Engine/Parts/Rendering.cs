@@ -71,6 +71,7 @@ namespace UnityEngine
     {
         internal readonly Dictionary<string, object> values = new Dictionary<string, object>();
         public void SetTexture(string name, Texture value) => values[name] = value;
+        public Texture GetTexture(string name) => values.TryGetValue(name, out var v) ? v as Texture : null;
     }
 
     public class Renderer : Component
@@ -87,6 +88,13 @@ namespace UnityEngine
         {
             _block = properties == null ? null : new MaterialPropertyBlock();
             if (properties != null) foreach (var kv in properties.values) _block.values[kv.Key] = kv.Value;
+        }
+
+        /// Copies the renderer's values into dest (emptied first).
+        public void GetPropertyBlock(MaterialPropertyBlock dest)
+        {
+            dest.values.Clear();
+            if (_block != null) foreach (var kv in _block.values) dest.values[kv.Key] = kv.Value;
         }
     }
 
