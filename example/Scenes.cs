@@ -170,6 +170,8 @@ public static class Scenes
 
         GameObject wrap = ScreenWrap();
 
+        // The tutorial sequence starts before the level's setup reads TutorialManager.tutorialEnabled.
+        LevelTutorialObject sequence = levelIndex == 0 ? Obj("Level Tutorial").AddComponent<LevelTutorialObject>() : null;
         GameObject managerGO = Obj("Level Manager");
         ScoringManager scoring = managerGO.AddComponent<ScoringManager>();
         LevelManager level = managerGO.AddComponent<LevelManager>();
@@ -187,7 +189,6 @@ public static class Scenes
             Collectible(new Vector3(0, -1, 0));
             goal = Goal(new Vector3(0, 7, 0));
 
-            LevelTutorialObject sequence = Obj("Level Tutorial").AddComponent<LevelTutorialObject>();
             sequence.polygonsOrder = new List<LevelTutorialClass>
             {
                 new LevelTutorialClass

@@ -197,6 +197,7 @@ public class LevelPlayTests : GameTest
     public void TheLevelTutorialSlowsFromTheSecondSightingAndEndsOnTheFreePolygon()
     {
         Start("Level 1");
+        Assert.Contains("[GameAnalytics] design Tutorial:Start:World_0:Level_1 = 1", Logs);
         TutorialManager tutorial = TutorialManager.instance;
         RunUntil(() => Snake.transform.position.x > 0.9f && Snake.transform.position.y > -3.1f);
         Assert.False(Snake.canJump);
