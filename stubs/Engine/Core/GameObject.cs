@@ -64,7 +64,6 @@ namespace UnityEngine
 
         /// Calls the method of that name on every component of the object (an error when none has it).
         public void SendMessage(string methodName) => Send(methodName, Array.Empty<object>());
-        public void SendMessage(string methodName, object value) => Send(methodName, new[] { value });
         void Send(string methodName, object[] args)
         {
             bool any = false;

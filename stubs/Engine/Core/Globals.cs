@@ -41,7 +41,7 @@ namespace UnityEngine
     }
 
     public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, LinuxPlayer = 13 }
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+    public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
     public enum ThreadPriority { High = 4 }
     public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
