@@ -34,6 +34,11 @@ public static class Scenes
         levelsData.levels.Add(new Level { levelName = "Level 1", levelNum = 1, worldIndex = 0, jumpsGoal = 2, collectablesGoal = 1 });
         levelsData.levels.Add(new Level { levelName = "Level 2", levelNum = 2, worldIndex = 0, jumpsGoal = 2, collectablesGoal = 2 });
         levelsData.levels.Add(new Level { levelName = "Level 3", levelNum = 3, worldIndex = 0, jumpsGoal = 2, collectablesGoal = 0, useScreenWrapping = true });
+        // The rest of world 0's eight levels, in the default layout.
+        for (int num = 4; num <= 8; num++)
+        {
+            levelsData.levels.Add(new Level { levelName = "Level " + num, levelNum = num, worldIndex = 0, jumpsGoal = 2, collectablesGoal = 0 });
+        }
 
         worldData = ScriptableObject.CreateInstance<WorldData>();
         worldData.worlds.Add(new WorldClass

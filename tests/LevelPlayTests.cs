@@ -104,6 +104,14 @@ public class LevelPlayTests : GameTest
         Assert.Equal("Level 2", Scene);
         RunUntil(() => Scene == "Loading Screen", 0.5f);
         RunUntil(() => Scene == "Level 3");
+
+        // The eighth level ends the world: its Next Level goes to the World Map.
+        EngineHost.Reset();
+        Start("Level 8");
+        LeapWhen(TopMiddle);
+        RunUntil(() => ScoringManager.instance.isWin);
+        Click("Next Level Button");
+        RunUntil(() => Scene == "World Map");
     }
 
     [Fact]
