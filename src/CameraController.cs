@@ -78,14 +78,14 @@ public class CameraController : Singleton<CameraController>
         // 60 fps that is about 9 frames. Z is kept because insideUnitCircle is 2D.
         while (shakeDurationRemaining > 0)
         {
-            transform.position = originalPos + (Vector3)Random.insideUnitCircle * shakeAmount;            
+            transform.localPosition = originalPos + (Vector3)Random.insideUnitCircle * shakeAmount;            
             
             shakeDurationRemaining -= Time.deltaTime;
 
             yield return null;
         }
         shakeDurationRemaining = 0f;
-        transform.position = originalPos;
+        transform.localPosition = originalPos;
     }
 
     public void ContinueLevelWithAD()

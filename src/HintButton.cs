@@ -14,8 +14,8 @@ public class HintButton : MonoBehaviour
     
     private void Start()
     {
-        // hints must have at least as many children as there are "Hint"-tagged objects, since the
-        // index pairs a child with a tagged object.
+        // hints must have at least as many children as there are "Hint"-tagged objects, since one
+        // arrow is read from hints for each tagged object.
         children = GameObject.FindGameObjectsWithTag("Hint");
 
         for (int i = 0; i < children.Length; i++)
@@ -42,7 +42,7 @@ public class HintButton : MonoBehaviour
             // reveals value 0.
             if (hintArrows[i].value == numberOfHints - 1) //this is dependent on how many times the player clicks
             {
-                children[i].SetActive(true);
+                hintArrows[i].gameObject.SetActive(true);
             }
         }
     }

@@ -49,14 +49,14 @@ public class LevelBackgroundController : Singleton<LevelBackgroundController>
     {
         if(on)
         {
-            if(BGDarkener.color.a == 0)
+            if(BGDarkener.color.a < maxDarkenerAlpha)
             {
                 BGDarkener.DOFade(maxDarkenerAlpha, fadeDuration);
             }
         }
         if(!on)
         {
-            if(BGDarkener.color.a == maxDarkenerAlpha)
+            if(BGDarkener.color.a > 0)
             {
                 BGDarkener.DOFade(0, fadeDuration);
             }

@@ -118,8 +118,6 @@ public class LevelManager : SingletonSerialized<LevelManager> {
     }
 
     public void ReturnToWorldMap() {
-        SingletonSerialized<LivesManager>.instance.deathCount = 0;
-
         //Quits Level
         if ((SingletonSerialized<PlayerController>.instance.currentPolygon.tag != "Current Polygon" || SingletonSerialized<ScoringManager>.instance.jumpCount > 0) && !SingletonSerialized<ScoringManager>.instance.isWin) {
             SingletonSerialized<LivesManager>.instance.ChangeCurrentLives(-1);
@@ -135,6 +133,7 @@ SingletonSerialized<LivesManager>.instance.deathCount,
 SingletonSerialized<LevelManager>.instance.TimeTaken);
         }
 
+        SingletonSerialized<LivesManager>.instance.deathCount = 0;
         LoadingManager.LoadScene(1);
     }
 

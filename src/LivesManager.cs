@@ -157,6 +157,6 @@ public class LivesManager : SingletonSerialized<LivesManager> {
 
     private void ResetRestartCount() {
         _restartCount = 0;
-        _restartAdViewCount = Random.Range(restartMinCount, restartMaxCount);
+        _restartAdViewCount = Random.Range(restartMinCount, restartMaxCount + 1);
     }
 }

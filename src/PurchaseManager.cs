@@ -120,9 +120,11 @@ public class PurchaseManager : Singleton<PurchaseManager>, IStoreListener {
             JSONNode receiptJSON = JSON.Parse(args.purchasedProduct.receipt);
 
 #if UNITY_ANDROID
-            if (receiptJSON["receipt"].HasValue() && receiptJSON["signature"].HasValue()) {
-                receiptData.AndroidReceipt = receiptJSON["receipt"].Value;
-                receiptData.AndroidSignature = receiptJSON["signature"].Value;
+            // The unified receipt holds Google Play's purchase data and signature in its Payload.
+            JSONNode payloadJSON = JSON.Parse(receiptJSON["Payload"].Value);
+            if (payloadJSON["json"].HasValue() && payloadJSON["signature"].HasValue()) {
+                receiptData.AndroidReceipt = payloadJSON["json"].Value;
+                receiptData.AndroidSignature = payloadJSON["signature"].Value;
             }
             else {
                 Singleton<AnalyticsManager>.instance.IAPPurchaseError(args.purchasedProduct.definition.id, "Couldn't decode Android purchase receipt.");

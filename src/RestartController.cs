@@ -40,6 +40,8 @@ public class RestartController : MonoBehaviour
         }
         else if (PlayerController.instance.currentPolygon.tag != "Current Polygon" || ScoringManager.instance.jumpCount > 0)
         {
+            // Turned off so the life cannot be charged twice.
+            GetComponent<Button>().interactable = false;
             StartCoroutine(PlayHeartLostAnimation(LevelUIManager.instance.loseHeartAnimationInGame));
             LevelUIManager.instance.loseHeartAnimationInGameGO.SetActive(true);
             AnalyticsManager.instance.LevelRetry(LevelManager.instance.CurrWorldIndex, LevelManager.instance.CurrLevelIndex + 1);

@@ -58,9 +58,10 @@ public class SaveManager : SingletonSerialized<SaveManager>
             try
             {
                 BinaryFormatter formatter = new BinaryFormatter();
-                FileStream stream = File.Open(GLOBALS.PATH_SAVE_DATA, FileMode.Open);
-                saveData = (SaveData)formatter.Deserialize(stream);
-                stream.Close();
+                using (FileStream stream = File.Open(GLOBALS.PATH_SAVE_DATA, FileMode.Open))
+                {
+                    saveData = (SaveData)formatter.Deserialize(stream);
+                }
             }
             catch
             {

@@ -163,11 +163,7 @@ public class ScoringManager : SingletonSerialized<ScoringManager>
         {
             coinGoalMet = true;
         }
-        else
-        {
-            return;
-        }
-        
+
         if (jumpCount <= jumpGoal)
         {
             jumpGoalMet = true;

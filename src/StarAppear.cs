@@ -61,13 +61,13 @@ public class StarAppear : MonoBehaviour
                 star3Text.text = starJumpSprite;
                 star3.SetActive(true);
 
-                numStars = 3;
+                numStars += 2;
             }
             else  // If the player missed/has not reached the minimum set Jumps/Hops then give an empty star
             {
                 star3Text.text = emptyStarJump;
                 emptyStar3.SetActive(true); 
-                numStars = 2;
+                numStars++;
             }
         } 
         else // If the player missed/has not reached all the coins, give empty stars

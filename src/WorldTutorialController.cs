@@ -21,8 +21,8 @@ public class WorldTutorialController : MonoBehaviour
 
     private void CheckTutorialConditions()
     {
-        // The tutorial runs only at current level 3; tutorial1 is not null-checked here.
-        if( WorldManager.instance.GetCurrentLevel() == 3 )
+        // The tutorial runs only at current level 3, and only when one is assigned.
+        if( tutorial1 != null && WorldManager.instance.GetCurrentLevel() == 3 )
         {
             tutorial1.ActivateOverlayTutorial();
         }

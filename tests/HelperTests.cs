@@ -72,6 +72,10 @@ public class HelperTests : GameTest
         Vector3 look = Vector3.Normalize(Snake.transform.position - new Vector3(0, 2, 0)) * 0.2f;
         Assert.Equal(look, eye.localPosition);
 
+        // Under a moved parent the shake still starts and ends where the camera stood.
+        Transform rig = new GameObject("Camera Rig").transform;
+        rig.position = Vector3.up;
+        Camera.main.transform.SetParent(rig, true);
         LeapWhen(p => p.x > 0.99f && p.y < -3.9f);
         RunUntil(() => Snake.isDead);
         Assert.NotEqual(new Vector3(0, 0, -10), Camera.main.transform.position);

@@ -58,6 +58,7 @@ public class LevelPlayTests : GameTest
         LeapWhen(TopMiddle);
         RunUntil(Landed);
         Click("Retry Button");
+        Assert.False(Program.Click("Retry Button"));
         Assert.True(UI.loseHeartAnimationInGameGO.activeSelf);
         Run(0.25f);
         Assert.Equal(19, Save.currentLives);
@@ -118,11 +119,15 @@ public class LevelPlayTests : GameTest
     public void GivingUpAfterAJumpSpendsALife()
     {
         Start("Level 2");
+        DieOnTheObstacle();
+        Click("Retry Lose Life Button");
+        Run(1.1f);
         LeapWhen(TopMiddle);
         RunUntil(Landed);
         Click("Pause Button");
         Click("World Map Button");
-        Assert.Equal(19, Save.currentLives);
+        Assert.Equal(18, Save.currentLives);
+        Assert.Contains("[GameAnalytics] design Level:GiveUp:Deaths:World_0:Level_2 = 1", Logs);
         RunUntil(() => Scene == "World Map");
     }
 
@@ -199,6 +204,17 @@ public class LevelPlayTests : GameTest
         Assert.Equal(1f, edge.transform.localScale.x);
         Click("Hint Glow Off");
         Assert.False(edge.activeSelf);
+
+        // With the hierarchy in another order than the tag search, the first press still shows value 0.
+        arrows[0].transform.SetParent(null, true);
+        arrows[0].transform.SetParent(hints, true);
+        HintButton reordered = new GameObject("Reordered Hint Button").AddComponent<HintButton>();
+        reordered.hints = hints.gameObject;
+        Run(0.1f);
+        reordered.HintsUp();
+        reordered.RevealHint();
+        Assert.True(arrows[0].activeSelf);
+        Assert.False(arrows[1].activeSelf);
     }
 
     [Fact]

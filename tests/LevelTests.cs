@@ -193,6 +193,7 @@ public class LevelTests : GameTest
         Assert.True(LevelUIManager.instance.stars[0].activeSelf);
         Assert.False(LevelUIManager.instance.stars[1].activeSelf);
         Assert.All(LevelUIManager.instance.starHoles, s => Assert.True(s.activeSelf));
-        Assert.Equal(1, Save.levelStars[1]);
+        // Two leaps meet the jump goal, so the jump badge is saved even without the coins.
+        Assert.Equal(3, Save.levelStars[1]);
     }
 }
